@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// No behaviour; acts only as a component marker.
+/// </summary>
+public class FirePileController : MonoBehaviour
+{
+}

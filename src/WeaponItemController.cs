@@ -1,0 +1,32 @@
+using UnityEngine;
+using UnityEngine.UI;
+public class WeaponItemController : MonoBehaviour
+{
+    [SerializeField]
+    private MyPlayerController.WeaponType weaponType;
+    public int ammoCount;
+
+    [SerializeField]
+    private Text ammoCountText;
+    // Start is called before the first frame update
+    void Start()
+    {
+        // The label shows the serialized amount once at start; changing ammoCount later does not
+        // update it.
+        ammoCountText.text = ammoCount.ToString();
+    }
+
+    private void OnTriggerEnter2D(Collider2D collision)
+    {
+        if(collision.GetComponent<MyPlayerController>()!=null)
+        {
+            // The pickup is not deactivated here, so it grants ammo again on every player entry.
+            TakeItem();
+        }
+    }
+
+    public void TakeItem()
+    {
+            SceneController.Instance._weaponSystem.AddPlayerType(weaponType,ammoCount);
+    }
+}
