@@ -50,6 +50,7 @@ public class Entity : MonoBehaviour {
         kamikadze,
         granade,
         barrel,
+        bullet,
         bobm
     }
 

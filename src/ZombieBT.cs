@@ -102,7 +102,7 @@ public class ZombieBT : EnemyBehavior{
 						BTAI.BT.Condition(()=> _zombie.followPlayerOnY == true),
 						BTAI.BT.Condition(_moveOnTheWalls.HasToClimb),
 						BTAI.BT.Call(_moveOnTheWalls.CheckPlayerPosition),
-						BTAI.BT.Call(()=> { if(_moveOnTheWalls._spawnPosType == MoveOnTheWalls.SpawnPosType.RIGHT_WALL){_moveOnTheWalls.SetTransformTargetIfPlayerBellow();} _zombie.IsClimbing = true;}),
+						BTAI.BT.Call(()=> { if(_moveOnTheWalls._spawnPosType == EnemySpawnController.SpawnPosType.up){_moveOnTheWalls.SetTransformTargetIfPlayerBellow();} _zombie.IsClimbing = true;}),
 						BTAI.BT.Call(_zombie.SetfollowPlayerOnY),
 						BTAI.BT.Call(_patrol.ResetTimeInPatrooling)
 						),

@@ -1,0 +1,58 @@
+using AppodealAds.Unity.Api;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+// The game's singletons are static: one world at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Shared by the tests: a clean world with the example's scenes, loaded as the game loads them.
+/// </summary>
+static class Play
+{
+    static Play()
+    {
+        Scenes.Register();
+    }
+
+    /// <summary>Clears the world, the saves and the ad SDK's memory.</summary>
+    public static void Fresh()
+    {
+        Game.Reset();
+        Appodeal.initializedTypes = 0;
+        Appodeal.bannerShown = false;
+        Appodeal.interstitialsShown = 0;
+        Appodeal.resumeCount = 0;
+    }
+
+    public static void Load(string scene, int frames = 2)
+    {
+        SceneManager.LoadScene(scene);
+        Game.Frame(frames);
+    }
+
+    public static void Menu()
+    {
+        Fresh();
+        Load("MainMenu");
+    }
+
+    /// <summary>A level loaded from the main menu on a difficulty, with the spawner off unless asked.</summary>
+    public static SceneController Level(int level = 0, GameManager.LevelsOfDifficulty difficulty = GameManager.LevelsOfDifficulty.easy, bool zombies = false)
+    {
+        Menu();
+        GameManager.Instance.level = level;
+        GameManager.Instance.currentLevelOfDDifficult = difficulty;
+        Load(level.ToString());
+        SceneController.Instance._enemySpawnController.enabled = zombies;
+        return SceneController.Instance;
+    }
+
+    public static string Scene => SceneManager.GetActiveScene().name;
+    public static MyPlayerController Player => SceneController.Instance._playerController;
+    public static T Find<T>(string name) => GameObject.Find(name).GetComponent<T>();
+    public static bool On(string canvas) => Find<Canvas>(canvas).enabled;
+    public static string Text(string name) => Find<UnityEngine.UI.Text>(name).text;
+    public static bool Played(string clip) => Host.Sounds.Contains(Scenes.Clip(clip));
+}
