@@ -87,5 +87,19 @@ public class AssignCanvasUIMethods : MonoBehaviour
         entry.callback.AddListener((eventData) => { _playerUIController.FireIsPressed = false; });
         attackButton.triggers.Add(entry);
 
+
+        //crawlbutton
+        entry = new EventTrigger.Entry();
+        entry.eventID = EventTriggerType.PointerEnter;
+        // Crouching stays on while the pointer remains over the button.
+        entry.callback.AddListener((eventData) => { _playerUIController.CrawlIsPressed = true; });
+        crawlButton.triggers.Add(entry);
+
+
+        entry = new EventTrigger.Entry();
+        entry.eventID = EventTriggerType.PointerExit;
+        entry.callback.AddListener((eventData) => { _playerUIController.CrawlIsPressed = false; });
+        crawlButton.triggers.Add(entry);
+
     }
 }

@@ -22,12 +22,8 @@ public class ConditionNode : Node
 
     public override NodeStates Evaluate()
     {
-        // The delegate's result is ignored. The switch reads the stored state, which starts at the
-        // default enum value.
-        nodeReturn();
-
-        // The stored result is inverted: FAILURE becomes SUCCESS.
-        switch (nodeState)
+        // The delegate's result is inverted: FAILURE becomes SUCCESS.
+        switch (nodeReturn())
         {
             case NodeStates.FAILURE:
                 m_nodeState = NodeStates.SUCCESS;

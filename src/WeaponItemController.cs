@@ -20,7 +20,6 @@ public class WeaponItemController : MonoBehaviour
     {
         if(collision.GetComponent<MyPlayerController>()!=null)
         {
-            // The pickup is not deactivated here, so it grants ammo again on every player entry.
             TakeItem();
         }
     }
@@ -28,5 +27,7 @@ public class WeaponItemController : MonoBehaviour
     public void TakeItem()
     {
             SceneController.Instance._weaponSystem.AddPlayerType(weaponType,ammoCount);
+            // Given once, as the game's other pickups are.
+            gameObject.SetActive(false);
     }
 }

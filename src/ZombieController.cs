@@ -35,6 +35,7 @@ public class ZombieController : BaseZombieController, ITrackBullet
     public float PlayerIsNearYDistance;
     public bool playerIsNear;
     public float time_to_wait;
+    private float _timeToWait;
   public  CircleCollider2D  _circleCollider2D;
 
     public BlinkController blink;
@@ -50,8 +51,7 @@ public class ZombieController : BaseZombieController, ITrackBullet
 
     /// <summary>
     /// Runs every 2 s through Invoke. If the zombie has not moved since the last check, it is
-    /// treated as stuck and set to climbing. _lastPos is never refreshed here, so the check
-    /// compares against the spawn position.
+    /// treated as stuck and set to climbing. The position of each check is kept for the next one.
     /// </summary>
     void CheckLastPos()
     {
@@ -67,6 +67,7 @@ public class ZombieController : BaseZombieController, ITrackBullet
             IsClimbing = true;
            
         }
+        _lastPos = transform.position;
         // Reschedules itself; CancelInvoke in OnDead ends the loop.
         Invoke("CheckLastPos", 2f);
     }
@@ -163,9 +164,6 @@ public class ZombieController : BaseZombieController, ITrackBullet
         {
             return;
         }
-        // This is a local reset on each call and only grows by one frame's deltaTime, so the
-        // time_to_wait check fires only when time_to_wait is below one frame's duration.
-        float _timeToWait = 0;
         if (((PlayerPosition.position - transform.position).sqrMagnitude >= distanceToAttack * distanceToAttack))
         {
             FlipToThePlayer();
