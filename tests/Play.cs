@@ -55,4 +55,24 @@ static class Play
     public static bool On(string canvas) => Find<Canvas>(canvas).enabled;
     public static string Text(string name) => Find<UnityEngine.UI.Text>(name).text;
     public static bool Played(string clip) => Host.Sounds.Contains(Scenes.Clip(clip));
+
+    /// <summary>A solid box of the scene, as a level's objects are.</summary>
+    public static GameObject Solid(string name, float x, float y, float w = 1, float h = 1, string tag = "Untagged", int layer = 0, bool trigger = false)
+    {
+        var go = Scenes.Make(name, null, x, y, tag, layer);
+        var box = go.AddComponent<BoxCollider2D>();
+        box.size = new Vector2(w, h);
+        box.isTrigger = trigger;
+        return go;
+    }
+
+    public static ExplosivesController Barrel(float x, float y)
+    {
+        var go = Solid("Barrel", x, y);
+        go.SetActive(false);
+        go.AddComponent<ExplosivesController>().health_init = 100;
+        Scenes.Make("Model", go.transform).AddComponent<Animator>();
+        go.SetActive(true);
+        return go.GetComponent<ExplosivesController>();
+    }
 }

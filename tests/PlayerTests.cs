@@ -6,26 +6,6 @@ using Object = UnityEngine.Object;
 
 public class PlayerTests
 {
-    /// <summary>A solid box of the scene, as a level's objects are.</summary>
-    static GameObject Solid(string name, float x, float y, float w = 1, float h = 1, string tag = "Untagged", int layer = 0, bool trigger = false)
-    {
-        var go = Scenes.Make(name, null, x, y, tag, layer);
-        var box = go.AddComponent<BoxCollider2D>();
-        box.size = new Vector2(w, h);
-        box.isTrigger = trigger;
-        return go;
-    }
-
-    static ExplosivesController Barrel(float x, float y)
-    {
-        var go = Solid("Barrel", x, y);
-        go.SetActive(false);
-        go.AddComponent<ExplosivesController>().health_init = 100;
-        Scenes.Make("Model", go.transform).AddComponent<Animator>();
-        go.SetActive(true);
-        return go.GetComponent<ExplosivesController>();
-    }
-
     [Fact]
     public void WalkingWithTheOnScreenButtonsAndTheArrowKeys()
     {
@@ -88,7 +68,7 @@ public class PlayerTests
     {
         Play.Level();
         var player = Play.Player;
-        Solid("Ledge", 3, 7.5f, 2, 1, "Ground", Scenes.Ground);
+        Play.Solid("Ledge", 3, 7.5f, 2, 1, "Ground", Scenes.Ground);
         player.transform.position = new Vector3(3, 8, 0);
         Game.Frame(5);
         Host.Press(KeyCode.Space);
@@ -185,7 +165,7 @@ public class PlayerTests
     {
         var scene = Play.Level(1);
         scene._weaponSystem.ChangeWeaponStuff(weapon);
-        var barrel = Barrel(4, 1.3f);
+        var barrel = Play.Barrel(4, 1.3f);
         Play.Player.Attack();
         var bullet = Object.FindObjectsOfType<projectileController>().Single();
         Game.Frame(20);
@@ -199,7 +179,7 @@ public class PlayerTests
     public void BulletsOnDeadEndsOtherBulletsAndNothing()
     {
         var scene = Play.Level();
-        var deadEnd = Solid("DeadEnd", 4, 1.3f, tag: "DeadEnd").AddComponent<DeadEndController>();
+        var deadEnd = Play.Solid("DeadEnd", 4, 1.3f, tag: "DeadEnd").AddComponent<DeadEndController>();
         deadEnd.hitCount = 3;
         Play.Player.Attack();
         Game.Frame(20);
@@ -378,20 +358,20 @@ public class PlayerTests
     {
         Play.Level();
         var player = Play.Player;
-        var fire = Solid("Fire", 20, 1, tag: "Fire", trigger: true);
+        var fire = Play.Solid("Fire", 20, 1, tag: "Fire", trigger: true);
         player.transform.position = new Vector3(20, 0, 0);
         Game.Frame(2);
         Assert.Equal(95, player.Health);
         fire.SetActive(false);
 
-        Solid("Rock", 0, 1, tag: "Rock", trigger: true);
+        Play.Solid("Rock", 0, 1, tag: "Rock", trigger: true);
         player.transform.position = Vector3.zero;
         Game.Frame(100);
         Assert.Equal(90, player.Health);
         Game.Frame(60);
         Assert.Equal(85, player.Health);
 
-        Solid("Pit", 30, -5, 10, 1, "DeadZone", trigger: true).AddComponent<DeadZone>();
+        Play.Solid("Pit", 30, -5, 10, 1, "DeadZone", trigger: true).AddComponent<DeadZone>();
         player.transform.position = new Vector3(30, -5, 0);
         Game.Frame();
         Assert.True(player.dead);
