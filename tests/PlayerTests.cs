@@ -15,6 +15,7 @@ public class PlayerTests
         Game.Frame(10);
         Assert.True(player.position.x > 0.5f);
         Assert.True(player.localScale.x > 0);
+        Assert.True(Play.Played("step_1"));
         Game.Touch("Forward", false);
         Game.Frame(2);
         float x = player.position.x;

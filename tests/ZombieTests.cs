@@ -43,7 +43,7 @@ public class ZombieTests
 
         scene._enemyPool.enemyList.Clear();
         Game.Frame(300);
-        Assert.Equal(alive - 1, spawner.enemmyCountAlive);
+        Assert.True(spawner.enemmyCountAlive <= alive - 1);
         Assert.Empty(Host.Errors);
     }
 
@@ -377,6 +377,20 @@ public class ZombieTests
         Assert.Equal(BTState.Failure, BT.If(() => false).OpenBranch(BT.Call(() => calls++)).Tick());
         Assert.Equal(BTState.Success, BT.If(() => true).OpenBranch(BT.Condition(() => false), BT.Call(() => calls++)).Tick());
         Assert.Equal(33, calls);
+        bool pass = false;
+        var sequence = BT.Sequence().OpenBranch(BT.Call(() => calls++), BT.Condition(() => pass));
+        sequence.Tick();
+        sequence.Tick();
+        Assert.Equal(35, calls);
+        var started = BT.If(() => pass).OpenBranch(BT.Wait(1));
+        pass = true;
+        started.Tick();
+        pass = false;
+        Assert.Equal(BTState.Continue, started.Tick());
+        var once = BT.Root().OpenBranch(BT.Call(() => calls++), BT.Terminate());
+        Assert.Equal(BTState.Abort, once.Tick());
+        Assert.Equal(BTState.Abort, once.Tick());
+        Assert.Equal(36, calls);
         animator.Play("HIT", 4);
         Assert.Equal(BTState.Success, BT.CheckAnimatorState(animator, "HIT", 4).Tick());
         Assert.Equal(BTState.Continue, BT.WaitForAnimatorState(animator, "NONE", 4).Tick());

@@ -18,6 +18,8 @@ namespace BTAI
 	{
 		protected List<BTNode> children = new List<BTNode>();
 		protected int activeChild;
+		// True while a child is left waiting with Continue.
+		protected bool started;
 
 		public Branch OpenBranch(params BTNode[] nodes)
 		{
@@ -31,6 +33,7 @@ namespace BTAI
 		public virtual void ResetChildren()
 		{
 			activeChild = 0;
+			started = false;
 			foreach (BTNode child in children)
 			{
 				Branch branch = child as Branch;
@@ -84,11 +87,13 @@ namespace BTAI
 
 		public override BTState Tick()
 		{
-			if (activeChild == 0 && !condition())
+			if (!started && !condition())
 			{
 				return BTState.Failure;
 			}
-			return base.Tick();
+			BTState result = base.Tick();
+			started = result == BTState.Continue;
+			return result;
 		}
 	}
 
@@ -157,7 +162,7 @@ namespace BTAI
 
 		public override BTState Tick()
 		{
-			if (activeChild == 0 && shuffle)
+			if (!started && shuffle)
 			{
 				for (int i = children.Count - 1; i > 0; i--)
 				{
@@ -171,7 +176,8 @@ namespace BTAI
 			{
 				int i = activeChild;
 				BTState result = children[i].Tick();
-				if (result == BTState.Continue)
+				started = result == BTState.Continue;
+				if (started)
 				{
 					return result;
 				}
