@@ -75,4 +75,13 @@ static class Play
         go.SetActive(true);
         return go.GetComponent<ExplosivesController>();
     }
+
+    /// <summary>A zombie from the pool, placed as the spawner places it.</summary>
+    public static ZombieController Zombie(float x, float y = 0, bool climbing = false)
+    {
+        var zombie = SceneController.Instance._enemyPool.getItem().GetComponent<ZombieController>();
+        zombie.transform.position = new Vector3(x, y, 0);
+        if (!climbing) zombie.JumpOnTheGround();
+        return zombie;
+    }
 }

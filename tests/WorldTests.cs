@@ -22,14 +22,6 @@ public class WorldTests
 
     static int Handed(PoolObject pool) => pool.transform.childCount - pool.objectList.Count;
 
-    static ZombieController Zombie(float x)
-    {
-        var zombie = SceneController.Instance._enemyPool.getItem().GetComponent<ZombieController>();
-        zombie.transform.position = new Vector3(x, 0, 0);
-        zombie.JumpOnTheGround();
-        return zombie;
-    }
-
     /// <summary>What Debug.Log printed while the action ran.</summary>
     static string Logged(Action action)
     {
@@ -54,8 +46,8 @@ public class WorldTests
         Assert.Equal(60, barrel.health);
         Assert.Equal(-1, scene._explodePool2.GetComponentInChildren<BloodController>().transform.localScale.x);
 
-        var near = Zombie(5);
-        var far = Zombie(20);
+        var near = Play.Zombie(5);
+        var far = Play.Zombie(20);
         Game.Frame();
         Transform camera = Camera.main.transform;
         Vector3 start = camera.localPosition;
@@ -380,7 +372,7 @@ public class WorldTests
     public void AClimbingZombiesSpriteOrderFollowsTheWall()
     {
         Play.Level();
-        var zombie = Zombie(20);
+        var zombie = Play.Zombie(20);
         zombie.GetComponent<ZombieBT>().enabled = false;
         var order = zombie.GetComponent<SprireOrderController>();
         var render = order._render;

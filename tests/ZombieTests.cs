@@ -6,15 +6,6 @@ using Object = UnityEngine.Object;
 
 public class ZombieTests
 {
-    /// <summary>A zombie from the pool, placed as the spawner places it.</summary>
-    static ZombieController Zombie(float x, float y = 0, bool climbing = false)
-    {
-        var zombie = SceneController.Instance._enemyPool.getItem().GetComponent<ZombieController>();
-        zombie.transform.position = new Vector3(x, y, 0);
-        if (!climbing) zombie.JumpOnTheGround();
-        return zombie;
-    }
-
     static ZombieController[] Alive => Object.FindObjectsOfType<ZombieController>();
 
     [Fact]
@@ -75,7 +66,7 @@ public class ZombieTests
     {
         Play.Level();
         Play.Player.transform.position = new Vector3(30, 0, 0);
-        var zombie = Zombie(2, 4, climbing: true);
+        var zombie = Play.Zombie(2, 4, climbing: true);
         zombie._walls._spawnPosType = EnemySpawnController.SpawnPosType.up;
         Game.Frame(50);
         Assert.True(zombie.IsClimbing);
@@ -99,7 +90,7 @@ public class ZombieTests
     public void AZombieLeavesTheWallOffTheBackground()
     {
         Play.Level();
-        var zombie = Zombie(-14, 4, climbing: true);
+        var zombie = Play.Zombie(-14, 4, climbing: true);
         Game.Frame(3);
         Assert.False(zombie.IsClimbing);
     }
@@ -109,7 +100,7 @@ public class ZombieTests
     {
         Play.Level();
         Play.Player.transform.position = new Vector3(30, 0, 0);
-        var zombie = Zombie(2, -4, climbing: true);
+        var zombie = Play.Zombie(2, -4, climbing: true);
         zombie._walls._spawnPosType = EnemySpawnController.SpawnPosType.down;
         Game.Frame(250);
         Assert.False(zombie.IsClimbing);
@@ -120,7 +111,7 @@ public class ZombieTests
     public void APlayerInSightIsApproachedAndAttackedInReach()
     {
         Play.Level();
-        var zombie = Zombie(-6);
+        var zombie = Play.Zombie(-6);
         Game.Frame(3);
         Assert.True(zombie._rigid.velocity.x > 0);
         Assert.True(zombie._movementSettings.facingRight);
@@ -135,7 +126,7 @@ public class ZombieTests
     public void AChasingZombieReconsidersFollowingOnY()
     {
         Play.Level();
-        var zombie = Zombie(-7.5f);
+        var zombie = Play.Zombie(-7.5f);
         zombie.time_to_wait = 0.3f;
         int changes = 0;
         bool last = zombie.followPlayerOnY = false;
@@ -152,7 +143,7 @@ public class ZombieTests
     public void AZombieThatHasNotMovedStartsClimbing()
     {
         Play.Level();
-        var zombie = Zombie(1);
+        var zombie = Play.Zombie(1);
         Game.Frame(150);
         Assert.False(zombie.IsClimbing);
         bool climbed = false;
@@ -169,7 +160,7 @@ public class ZombieTests
     {
         var scene = Play.Level();
         Play.Player.transform.position = new Vector3(30, 0, 0);
-        var zombie = Zombie(0);
+        var zombie = Play.Zombie(0);
         Game.Frame(2);
         var bullet = scene.playerBulletPool.getPlayerBullet();
         bullet.transform.position = new Vector3(2, 1, 0);
@@ -187,7 +178,7 @@ public class ZombieTests
     public void ARockNearMakesItStopAndThrow()
     {
         Play.Level();
-        var zombie = Zombie(3);
+        var zombie = Play.Zombie(3);
         var rock = Scenes.Make("Rock", null, 5, 0.5f, "Rock");
         rock.AddComponent<BoxCollider2D>().isTrigger = true;
         var body = rock.AddComponent<Rigidbody2D>();
@@ -206,7 +197,7 @@ public class ZombieTests
     {
         Play.Level();
         Play.Player.transform.position = new Vector3(30, 0, 0);
-        var zombie = Zombie(0);
+        var zombie = Play.Zombie(0);
         var block = Scenes.Make("DeadEnd", null, 0, 1.9f, "DeadEnd");
         block.AddComponent<BoxCollider2D>();
         Game.Frame(3);
@@ -218,7 +209,7 @@ public class ZombieTests
     public void InItsHitStateTheTreeWaitsThenStartsAfresh()
     {
         Play.Level();
-        var zombie = Zombie(-6);
+        var zombie = Play.Zombie(-6);
         Game.Frame(2);
         zombie._animator.Play("HIT", 4);
         Game.Frame(20);
@@ -233,7 +224,7 @@ public class ZombieTests
     public void ABulletKnocksAClimbingZombieOffTheWall()
     {
         Play.Level();
-        var zombie = Zombie(3, 0.5f, climbing: true);
+        var zombie = Play.Zombie(3, 0.5f, climbing: true);
         zombie._rigid.bodyType = RigidbodyType2D.Kinematic;
         Play.Player.Attack();
         Game.Frame(10);
@@ -248,7 +239,7 @@ public class ZombieTests
         var scene = Play.Level();
         var spawner = scene._enemySpawnController;
         spawner.enemmyCountAlive = 1;
-        var zombie = Zombie(20);
+        var zombie = Play.Zombie(20);
         zombie.OnDeathEvent += spawner.DeleteEnemyCount;
         Game.Frame(2);
         zombie.TakeDamage(150, Vector2.right, zombie.transform.position);
@@ -264,7 +255,7 @@ public class ZombieTests
         Assert.Equal(0, spawner.enemmyCountAlive);
 
         scene._enemyPool.enemyList.RemoveAll(z => z != zombie.gameObject);
-        Assert.Same(zombie, Zombie(20, 4, climbing: true));
+        Assert.Same(zombie, Play.Zombie(20, 4, climbing: true));
         Game.Frame(10);
         Assert.True(zombie.transform.position.y < 3.9f);
 
@@ -279,7 +270,7 @@ public class ZombieTests
     public void DeadBehaviourStopsTheBodyAndThenItsCollider()
     {
         Play.Level();
-        var zombie = Zombie(20);
+        var zombie = Play.Zombie(20);
         zombie._rigid.velocity = Vector2.right;
         var dead = ScriptableObject.CreateInstance<DeadBehaviour>();
         dead.OnStateEnter(zombie._animator, zombie._animator.GetCurrentAnimatorStateInfo(0), 0);

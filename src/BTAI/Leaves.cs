@@ -102,6 +102,7 @@ namespace BTAI
 		private Animator animator;
 		private int id;
 		private int layer;
+		protected BTState otherwise = BTState.Continue;
 
 		public WaitForAnimatorState(Animator animator, string state, int layer)
 		{
@@ -112,29 +113,18 @@ namespace BTAI
 
 		public override BTState Tick()
 		{
-			return animator.GetCurrentAnimatorStateInfo(layer).shortNameHash == id ? BTState.Success : BTState.Continue;
+			return animator.GetCurrentAnimatorStateInfo(layer).shortNameHash == id ? BTState.Success : otherwise;
 		}
 	}
 
 	/// <summary>
 	/// Success when the layer's current state is the named one, else Failure.
 	/// </summary>
-	public class CheckAnimatorState : BTNode
+	public class CheckAnimatorState : WaitForAnimatorState
 	{
-		private Animator animator;
-		private int id;
-		private int layer;
-
-		public CheckAnimatorState(Animator animator, string state, int layer)
+		public CheckAnimatorState(Animator animator, string state, int layer) : base(animator, state, layer)
 		{
-			this.animator = animator;
-			id = Animator.StringToHash(state);
-			this.layer = layer;
-		}
-
-		public override BTState Tick()
-		{
-			return animator.GetCurrentAnimatorStateInfo(layer).shortNameHash == id ? BTState.Success : BTState.Failure;
+			otherwise = BTState.Failure;
 		}
 	}
 

@@ -92,18 +92,12 @@ namespace UnityEngine
         }
 
         public void SetFloat(int id, float value) { _parameters[id] = value; }
-        public void SetFloat(string name, float value) { SetFloat(StringToHash(name), value); }
         public void SetBool(int id, bool value) { _parameters[id] = value; }
-        public void SetBool(string name, bool value) { SetBool(StringToHash(name), value); }
         public void SetInteger(int id, int value) { _parameters[id] = value; }
-        public void SetInteger(string name, int value) { SetInteger(StringToHash(name), value); }
         public void SetTrigger(int id) { _parameters[id] = true; }
         public void SetTrigger(string name) { SetTrigger(StringToHash(name)); }
         public void ResetTrigger(int id) { _parameters[id] = false; }
-        public void ResetTrigger(string name) { ResetTrigger(StringToHash(name)); }
 
-        public float GetFloat(string name) => _parameters.TryGetValue(StringToHash(name), out var v) ? (float)v : 0;
-        public int GetInteger(string name) => _parameters.TryGetValue(StringToHash(name), out var v) ? (int)v : 0;
         /// <summary>Also reads a trigger: set until reset, since no transition consumes it.</summary>
         public bool GetBool(string name) => _parameters.TryGetValue(StringToHash(name), out var v) && (bool)v;
 
@@ -138,7 +132,6 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public bool loop;
-        public float volume = 1;
         bool _playing;
         float _end, _oneShotEnd = -1;
 

@@ -61,7 +61,6 @@ namespace UnityEngine
             Host.Objects.Add(this);
         }
 
-        public GameObject gameObject => this;
         public bool activeSelf => _activeSelf;
         public bool activeInHierarchy => _activeSelf && !_destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
         public bool CompareTag(string value) => tag == value;
@@ -124,7 +123,7 @@ namespace UnityEngine
 
         public GameObject gameObject => _gameObject;
         public Transform transform => _gameObject.transform;
-        public string tag { get { return _gameObject.tag; } set { _gameObject.tag = value; } }
+        public string tag => _gameObject.tag;
         public bool CompareTag(string value) => _gameObject.tag == value;
         public T GetComponent<T>() => _gameObject.GetComponent<T>();
         public T GetComponentInChildren<T>() => _gameObject.GetComponentInChildren<T>();

@@ -13,7 +13,7 @@ namespace UnityEngine
         public static float timeScale = 1;
     }
 
-    public enum KeyCode { None, Space, LeftArrow, RightArrow, UpArrow, DownArrow, LeftAlt, Escape }
+    public enum KeyCode { None, Space, LeftArrow, RightArrow, LeftAlt }
 
     public static class Input
     {
@@ -61,7 +61,7 @@ namespace UnityEngine
         public static void DeleteAll() { _ints.Clear(); }
     }
 
-    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight }
+    public enum TextAnchor { UpperLeft }
 
     public class GUIStyleState
     {
