@@ -1,3 +1,4 @@
+using System;
 using AppodealAds.Unity.Api;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -66,14 +67,22 @@ static class Play
         return go;
     }
 
-    public static ExplosivesController Barrel(float x, float y)
+    public static ExplosivesController Barrel(float x, float y) => Thing<ExplosivesController>("Barrel", x, y, b =>
     {
-        var go = Solid("Barrel", x, y);
+        b.gameObject.AddComponent<BoxCollider2D>();
+        b.health_init = 100;
+        Scenes.Make("Model", b.transform).AddComponent<Animator>();
+    });
+
+    /// <summary>An object made inactive, filled in, then switched on, as a scene file's object is.</summary>
+    public static T Thing<T>(string name, float x, float y, Action<T> set) where T : Component, new()
+    {
+        var go = Scenes.Make(name, null, x, y);
         go.SetActive(false);
-        go.AddComponent<ExplosivesController>().health_init = 100;
-        Scenes.Make("Model", go.transform).AddComponent<Animator>();
+        var thing = go.AddComponent<T>();
+        set(thing);
         go.SetActive(true);
-        return go.GetComponent<ExplosivesController>();
+        return thing;
     }
 
     /// <summary>A zombie from the pool, placed as the spawner places it.</summary>

@@ -9,17 +9,6 @@ using Object = UnityEngine.Object;
 
 public class WorldTests
 {
-    /// <summary>An object made inactive, filled in, then switched on, as a scene file's object is.</summary>
-    static T Thing<T>(string name, float x, float y, Action<T> set) where T : Component, new()
-    {
-        var go = Scenes.Make(name, null, x, y);
-        go.SetActive(false);
-        var thing = go.AddComponent<T>();
-        set(thing);
-        go.SetActive(true);
-        return thing;
-    }
-
     static int Handed(PoolObject pool) => pool.transform.childCount - pool.objectList.Count;
 
     /// <summary>What Debug.Log printed while the action ran.</summary>
@@ -63,7 +52,7 @@ public class WorldTests
         Assert.Equal(start, camera.localPosition);
     }
 
-    static MineController Mine(float x) => Thing<MineController>("Mine", x, 0.3f, m =>
+    static MineController Mine(float x) => Play.Thing<MineController>("Mine", x, 0.3f, m =>
     {
         m.gameObject.AddComponent<BoxCollider2D>().isTrigger = true;
         m.radius = 2;
@@ -90,7 +79,7 @@ public class WorldTests
         Assert.Equal(2, Handed(scene._explodePool1));
     }
 
-    static GranadeController Granade() => Thing<GranadeController>("Granade", 30, 3, g =>
+    static GranadeController Granade() => Play.Thing<GranadeController>("Granade", 30, 3, g =>
     {
         g._blowTime = 2;
         g._delayTime = 0.5f;
@@ -130,7 +119,7 @@ public class WorldTests
     {
         Play.Level();
         var windows = new List<GameObject> { Scenes.Make("Crack1"), Scenes.Make("Crack2") };
-        var house = Thing<EnvironmentDamageController>("House", 10, 2, h => h.windowsSprites = windows);
+        var house = Play.Thing<EnvironmentDamageController>("House", 10, 2, h => h.windowsSprites = windows);
         Game.Frame();
         Assert.DoesNotContain(windows, w => w.activeSelf);
         house.TakeDamage(10, Vector2.right, Vector2.zero);
@@ -145,7 +134,7 @@ public class WorldTests
         Play.Level();
         var parts = new[] { Scenes.Make("Effect"), Scenes.Make("Block"), Scenes.Make("Grate") };
         parts[0].SetActive(false);
-        var trap = Thing<TrapController>("Trap", 20, 0.5f, t =>
+        var trap = Play.Thing<TrapController>("Trap", 20, 0.5f, t =>
         {
             t._collider = t.gameObject.AddComponent<CapsuleCollider2D>();
             t._collider.isTrigger = true;
@@ -293,8 +282,8 @@ public class WorldTests
     public void DebrisBurstsDriftAndGoBackOnlyOutOfSight()
     {
         var scene = Play.Level();
-        scene._garbagePool = Thing<PoolObject>("Garbage", 0, 0, p => { p.poolCount = 10; p.objectPrefab = Debris(); });
-        Thing<GarbageManager>("Debris", 3, 3, m => { m.radius = 2; m.MinCount = 3; m.MaxCount = 4; });
+        scene._garbagePool = Play.Thing<PoolObject>("Garbage", 0, 0, p => { p.poolCount = 10; p.objectPrefab = Debris(); });
+        Play.Thing<GarbageManager>("Debris", 3, 3, m => { m.radius = 2; m.MinCount = 3; m.MaxCount = 4; });
         Game.Frame(2);
         var items = Object.FindObjectsOfType<GarbageController>();
         Assert.NotEmpty(items);
@@ -323,9 +312,9 @@ public class WorldTests
     {
         Play.Level();
         var spawn = Scenes.Make("LaneSpawn", null, 2, 5);
-        var lanes = Enumerable.Range(0, 4).Select(i => Thing<ScreenLane>("Lane", 0, 0, l => { l.delay = 0.7f; l.speed = 2; }).gameObject).ToList();
+        var lanes = Enumerable.Range(0, 4).Select(i => Play.Thing<ScreenLane>("Lane", 0, 0, l => { l.delay = 0.7f; l.speed = 2; }).gameObject).ToList();
         lanes.ForEach(l => l.SetActive(false));
-        Thing<ScreenEffect>("Lanes", 0, 0, e => { e.lanetList = lanes; e.delay = 0.5f; e.spawnPos = spawn.transform; });
+        Play.Thing<ScreenEffect>("Lanes", 0, 0, e => { e.lanetList = lanes; e.delay = 0.5f; e.spawnPos = spawn.transform; });
         Game.Frame();
         Assert.Single(lanes, l => l.activeSelf);
         Assert.InRange(lanes[0].transform.position.y, 4.9f, 5);
@@ -340,9 +329,9 @@ public class WorldTests
     public void ShakeAndMenuTextAlternate()
     {
         Play.Menu();
-        var shake = Thing<ShakeEffect>("Shake", 1, 1, e => { e.delay = 0.1f; e.offset = new Vector3(0.5f, 0, 0); });
+        var shake = Play.Thing<ShakeEffect>("Shake", 1, 1, e => { e.delay = 0.1f; e.offset = new Vector3(0.5f, 0, 0); });
         var text = Scenes.Make("Title").AddComponent<Text>();
-        Thing<MenuTextEffect>("Blink", 0, 0, e => { e._text = text; e.delay = 0.1f; e.message = "Tap"; e.message_blink = ""; });
+        Play.Thing<MenuTextEffect>("Blink", 0, 0, e => { e._text = text; e.delay = 0.1f; e.message = "Tap"; e.message_blink = ""; });
         Game.Frame();
         Assert.Equal(new Vector3(1.5f, 1, 0), shake.transform.position);
         Assert.Equal("Tap", text.text);
@@ -398,7 +387,7 @@ public class WorldTests
         Assert.Contains("20.0 ms (50 fps)", Host.Labels);
 
         var rock = Scenes.Make("Rock", null, 9, 9).AddComponent<Rigidbody2D>();
-        var thrower = Thing<abletothrow>("Thrower", 6, 0, t => { t.go = rock.gameObject; t.speed = 5; });
+        var thrower = Play.Thing<abletothrow>("Thrower", 6, 0, t => { t.go = rock.gameObject; t.speed = 5; });
         thrower.Throw();
         Assert.Equal(new Vector3(6, 0, 0), rock.transform.position);
         Assert.True(rock.velocity == new Vector2(-5, 0));
@@ -473,7 +462,7 @@ public class WorldTests
     {
         Play.Menu();
         var wall = Play.Solid("Wall", 0, -2, 4, 2, "Background", Scenes.Background);
-        var ray = Thing<TestRay>("Ray", 0, 0, r =>
+        var ray = Play.Thing<TestRay>("Ray", 0, 0, r =>
         {
             r._layer = 1 << Scenes.Background;
             r.distance = 5;

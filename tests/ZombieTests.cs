@@ -280,20 +280,15 @@ public class ZombieTests
         Assert.False(zombie._collider.enabled);
     }
 
-    static MyEnemyController Shooter(float x)
+    static MyEnemyController Shooter(float x) => Play.Thing<MyEnemyController>("Shooter", x, 0, e =>
     {
-        var go = Scenes.Make("Shooter", null, x, 0);
-        go.SetActive(false);
-        go.AddComponent<Rigidbody2D>();
-        go.AddComponent<BoxCollider2D>();
-        var enemy = go.AddComponent<MyEnemyController>();
-        enemy.health = 100;
-        enemy.attack_layer_index = 1;
-        go.AddComponent<PatrollerBT>();
-        Scenes.Make("Model", go.transform).AddComponent<Animator>();
-        go.SetActive(true);
-        return enemy;
-    }
+        e.gameObject.AddComponent<Rigidbody2D>();
+        e.gameObject.AddComponent<BoxCollider2D>();
+        e.health = 100;
+        e.attack_layer_index = 1;
+        e.gameObject.AddComponent<PatrollerBT>();
+        Scenes.Make("Model", e.transform).AddComponent<Animator>();
+    });
 
     [Fact]
     public void TheShooterEnemyIsSwitchedOnNearTheLivingPlayer()

@@ -28,6 +28,33 @@ namespace BTAI
 		}
 
 		/// <summary>
+		/// Runs the children from the active one on, going to the next in the same tick while they
+		/// give goOn; any other result but Continue resets the branch and is passed up. atEnd after
+		/// the last child.
+		/// </summary>
+		protected BTState RunChildren(BTState goOn, BTState atEnd)
+		{
+			while (activeChild < children.Count)
+			{
+				int i = activeChild;
+				BTState result = children[i].Tick();
+				started = result == BTState.Continue;
+				if (started)
+				{
+					return result;
+				}
+				if (result != goOn)
+				{
+					ResetChildren();
+					return result;
+				}
+				activeChild = i + 1;
+			}
+			activeChild = 0;
+			return atEnd;
+		}
+
+		/// <summary>
 		/// Sends this branch and every branch below it back to its first child.
 		/// </summary>
 		public virtual void ResetChildren()
@@ -127,23 +154,7 @@ namespace BTAI
 	{
 		public override BTState Tick()
 		{
-			while (activeChild < children.Count)
-			{
-				int i = activeChild;
-				BTState result = children[i].Tick();
-				if (result == BTState.Continue)
-				{
-					return result;
-				}
-				if (result != BTState.Success)
-				{
-					ResetChildren();
-					return result;
-				}
-				activeChild = i + 1;
-			}
-			activeChild = 0;
-			return BTState.Success;
+			return RunChildren(BTState.Success, BTState.Success);
 		}
 	}
 
@@ -172,24 +183,7 @@ namespace BTAI
 					children[j] = node;
 				}
 			}
-			while (activeChild < children.Count)
-			{
-				int i = activeChild;
-				BTState result = children[i].Tick();
-				started = result == BTState.Continue;
-				if (started)
-				{
-					return result;
-				}
-				if (result != BTState.Failure)
-				{
-					ResetChildren();
-					return result;
-				}
-				activeChild = i + 1;
-			}
-			activeChild = 0;
-			return BTState.Failure;
+			return RunChildren(BTState.Failure, BTState.Failure);
 		}
 	}
 
