@@ -28,11 +28,11 @@ namespace BTAI
 		}
 
 		/// <summary>
-		/// Runs the children from the active one on, going to the next in the same tick while they
-		/// give goOn; any other result but Continue resets the branch and is passed up. atEnd after
-		/// the last child.
+		/// Runs the children from the active one on, going to the next in the same tick. A child
+		/// giving stopOn or Abort resets the branch and its result is passed up; atEnd after the last
+		/// child.
 		/// </summary>
-		protected BTState RunChildren(BTState goOn, BTState atEnd)
+		protected BTState RunChildren(BTState stopOn, BTState atEnd)
 		{
 			while (activeChild < children.Count)
 			{
@@ -43,7 +43,7 @@ namespace BTAI
 				{
 					return result;
 				}
-				if (result != goOn)
+				if (result == stopOn || result == BTState.Abort)
 				{
 					ResetChildren();
 					return result;
@@ -57,7 +57,7 @@ namespace BTAI
 		/// <summary>
 		/// Sends this branch and every branch below it back to its first child.
 		/// </summary>
-		public virtual void ResetChildren()
+		public void ResetChildren()
 		{
 			activeChild = 0;
 			started = false;
@@ -80,23 +80,7 @@ namespace BTAI
 	{
 		public override BTState Tick()
 		{
-			while (activeChild < children.Count)
-			{
-				int i = activeChild;
-				BTState result = children[i].Tick();
-				if (result == BTState.Continue)
-				{
-					return result;
-				}
-				if (result == BTState.Abort)
-				{
-					ResetChildren();
-					return result;
-				}
-				activeChild = i + 1;
-			}
-			activeChild = 0;
-			return BTState.Success;
+			return RunChildren(BTState.Abort, BTState.Success);
 		}
 	}
 
@@ -118,9 +102,7 @@ namespace BTAI
 			{
 				return BTState.Failure;
 			}
-			BTState result = base.Tick();
-			started = result == BTState.Continue;
-			return result;
+			return base.Tick();
 		}
 	}
 
@@ -154,7 +136,7 @@ namespace BTAI
 	{
 		public override BTState Tick()
 		{
-			return RunChildren(BTState.Success, BTState.Success);
+			return RunChildren(BTState.Failure, BTState.Success);
 		}
 	}
 
@@ -183,7 +165,7 @@ namespace BTAI
 					children[j] = node;
 				}
 			}
-			return RunChildren(BTState.Failure, BTState.Failure);
+			return RunChildren(BTState.Success, BTState.Failure);
 		}
 	}
 
