@@ -19,9 +19,9 @@ public class GarbageManager : MonoBehaviour
 
     public void StartGarbageWave()
     {
-        // Random.Range is re-evaluated on every loop check, so the count is not a single draw
-        // between MinCount and MaxCount-1.
-        for (int i = 0; i < Random.Range(MinCount, MaxCount); i++)
+        // The count is drawn once, between MinCount and MaxCount-1.
+        int count = Random.Range(MinCount, MaxCount);
+        for (int i = 0; i < count; i++)
         {
             pointToStart = transform.position;
             pointToStart += Random.insideUnitCircle * radius;
@@ -31,7 +31,6 @@ public class GarbageManager : MonoBehaviour
                 item.transform.position = pointToStart;
             }
         }
-        // Integer Random.Range(1, 2) always returns 1, so waves repeat every second.
-        Invoke("StartGarbageWave", Random.Range(1,2));
+        Invoke("StartGarbageWave", timeToRepeat);
     }
 }

@@ -52,15 +52,24 @@ public class LevelsController : MonoBehaviour
         shootgunDropCount.text = curruntMission.shootgunAmmoCount.ToString() + " x " + curruntMission.shootgunAmmoCountLootBox;
 
         // A zero ammo count means no such weapon drop; the icon is greyed and the count reads "X".
+        // Otherwise the weapon's own icon is shown.
         if (curruntMission.rifleAmmoCount == 0)
         {
             rifleDropCount.transform.parent.GetComponentInChildren<Image>().sprite = rifleGray;
             rifleDropCount.text = "X";
         }
+        else
+        {
+            rifleDropCount.transform.parent.GetComponentInChildren<Image>().sprite = rifleSprite;
+        }
         if (curruntMission.shootgunAmmoCount == 0)
         {
             shootgunDropCount.transform.parent.GetComponentInChildren<Image>().sprite = shootgunGray;
             shootgunDropCount.text = "X";
+        }
+        else
+        {
+            shootgunDropCount.transform.parent.GetComponentInChildren<Image>().sprite = shootgunSprite;
         }
 
     }

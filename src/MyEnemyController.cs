@@ -175,8 +175,14 @@ public class MyEnemyController : MyCharacterController
         else
             return false;
     }
+    /// <summary>
+    /// Ends a reload that the tree started and waited for: the cartridge is refilled and firing is
+    /// allowed again.
+    /// </summary>
     public void OnReLoad()
     {
+        _weapon.Reload();
+        _weapon.isReloading = false;
     }
     public virtual void FlipToThePlayer()
     {

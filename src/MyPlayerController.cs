@@ -274,12 +274,12 @@ public class MyPlayerController : MyCharacterController
         }
         set
         {
-            // Firing with an empty clip is refused. The empty click and the drop screen only play
-            // when firing was requested and the character source is silent, which keeps them from
-            // repeating every frame.
-            if (_weapon.bulletsInCartridge <= 0 && !_weapon.IsReloading)
+            // Firing with an empty clip is refused, reloading or not. The empty click and the drop
+            // screen only play when no reload is running, firing was requested and the character
+            // source is silent, which keeps them from repeating every frame.
+            if (_weapon.bulletsInCartridge <= 0)
             {
-                if (value && !_charSound.CharacterSource.isPlaying)
+                if (value && !_weapon.IsReloading && !_charSound.CharacterSource.isPlaying)
                 {
                     _charSound.PlaySingle(ResourcesController._Instance.emptyAmmo);
                     if (weaponType != WeaponType.pistol)

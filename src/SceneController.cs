@@ -183,8 +183,9 @@ public class SceneController : MonoBehaviour
     {
         advertController.ShowBanner();
         WinCanvas.enabled = true;
-        // Unlocks the level after the current one, then saves.
-        GameManager.Instance.max_level = GameManager.Instance.level + 1;
+        // Unlocks the level after the current one, keeping a higher level already reached, then
+        // saves.
+        GameManager.Instance.max_level = Mathf.Max(GameManager.Instance.max_level, GameManager.Instance.level + 1);
         // Levels 2, 5 and 8 also show an interstitial.
         if (GameManager.Instance.level == 2 || GameManager.Instance.level == 5 || GameManager.Instance.level == 8)
         {

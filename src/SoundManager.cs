@@ -47,6 +47,8 @@ public class SoundManager : MonoBehaviour {
         else
         {
             instance = this;
+            // The kept instance applies the saved music setting once, when the game starts.
+            LoadSettings();
         }
         DontDestroyOnLoad(this.gameObject);
     }

@@ -246,6 +246,9 @@ public class StateMachine : MonoBehaviour
             }
             else
             {
+                // A fresh result, so last frame's actions are not run again; the leaf's own action
+                // runs inside its update.
+                result = new UpdateResult();
                 currentState.update();
             }
 
@@ -281,8 +284,7 @@ public class StateMachine : MonoBehaviour
             }
             else
             {
-                // With no transition, this machine's own getAction is appended to whatever result
-                // already holds.
+                // With no transition, this machine's own getAction is added to the fresh result.
                 result.actions += getAction();
             }
 

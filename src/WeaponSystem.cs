@@ -62,6 +62,7 @@ public class WeaponSystem : MonoBehaviour
         // The weapon type is static, so it is shared by every MyPlayerController and read by
         // SetPreviousWeapon and the zombies' damage lookup.
         MyPlayerController.weaponType= _current._weaponType;
+        SetImageAmmoUI(AmmoUI);
         _currentWeapon.maxBulletsInBuffel = _current.maxBulletsInBuffel;
         _currentWeapon.maxBulletsInCartridge = _current.maxBulletsInCartridge;
         _pl.TakeAmmo(ammo);

@@ -40,6 +40,7 @@ public class LevelTests
 
         Game.Click("Level2");
         Assert.Equal("1 x 6", Play.Text("ShootgunDropCount"));
+        Assert.Equal(Scenes.AmmoShootgun, Play.Find<Image>("ShootgunDrop").sprite);
         MenuSoundManager.Instance.PlayMusic();
         Game.Click("StartMission");
         Assert.False(MenuSoundManager.Instance.musicSource.isPlaying);
@@ -111,6 +112,17 @@ public class LevelTests
         Game.Frame();
         Assert.Equal(2, GameManager.Instance.level);
         Assert.Equal("Levels", Play.Scene);
+
+        // The first level played and won again keeps the third open.
+        Game.Frame();
+        Game.Click("Back");
+        Game.Click("Level1");
+        Game.Click("StartMission");
+        Game.Frame(60);
+        SceneController.Instance.LevelIsWon();
+        Game.Click("NextLevel");
+        Game.Frame(2);
+        Assert.Equal(Color.white, Play.Find<Image>("Level3").color);
 
         scene = Play.Level(2);
         scene.LevelIsWon();
@@ -233,15 +245,14 @@ public class LevelTests
     [Fact]
     public void MusicSettingsAndTheSoundSingletons()
     {
+        Play.Fresh();
+        PlayerPrefs.SetInt("MusicOn", 0);
+        Play.Load("MainMenu");
+        Assert.False(SoundManager.Instance.MusicOn || SoundManager.Instance.musicSource.isPlaying);
         Play.Menu();
         var sound = SoundManager.Instance;
-        sound.LoadSettings();
         Assert.True(sound.MusicOn);
         Assert.True(sound.musicSource.isPlaying);
-        PlayerPrefs.SetInt("MusicOn", 0);
-        sound.LoadSettings();
-        Assert.False(sound.musicSource.isPlaying);
-        sound.MusicOn = true;
         sound.SaveSettings();
         Assert.Equal(1, PlayerPrefs.GetInt("MusicOn"));
 
@@ -277,5 +288,9 @@ public class LevelTests
         Assert.Equal(0, Appodeal.initializedTypes);
         advertController.ShowInterstitial();
         Assert.Equal(1, Appodeal.interstitialsShown);
+
+        Play.Level();
+        Host.Focus(true);
+        Assert.Equal(1, Appodeal.resumeCount);
     }
 }

@@ -132,8 +132,11 @@ public class PlayerTests
         var weapon = Play.Player._weapon;
         weapon.bulletsInCartridge = 0;
         weapon.bulletsInBuffel = 30;
+        Game.Touch("Attack", true);
         Game.Frame(20);
         Assert.Equal(0, weapon.bulletsInCartridge);
+        Assert.Empty(Object.FindObjectsOfType<projectileController>());
+        Game.Touch("Attack", false);
         Game.Frame(10);
         Assert.Equal((12, 18), (weapon.bulletsInCartridge, weapon.bulletsInBuffel));
         Assert.Equal("12/ 18", Play.Text("AmmoText"));
@@ -234,6 +237,7 @@ public class PlayerTests
         player.transform.position = new Vector3(10, 0, 0);
         Game.Frame(2);
         Assert.Equal(MyPlayerController.WeaponType.rifle, MyPlayerController.weaponType);
+        Assert.Equal(Scenes.AmmoRifle, Play.Find<Image>("AmmoImage").sprite);
         Assert.Equal(150, player._weapon.bulletsInBuffel);
         player._weapon.bulletsInBuffel = 100;
         player.transform.position = new Vector3(12, 0, 0);

@@ -6,6 +6,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
+using Random = UnityEngine.Random;
 
 public class WorldTests
 {
@@ -262,49 +263,41 @@ public class WorldTests
         Assert.True(Play.On("WinCanvas"));
     }
 
-    static GameObject Debris()
-    {
-        var go = Scenes.Make("Debris");
-        go.SetActive(false);
-        var body = go.AddComponent<Rigidbody2D>();
-        body.gravityScale = 0;
-        go.AddComponent<BoxCollider2D>().isTrigger = true;
-        var debris = go.AddComponent<GarbageController>();
-        debris._ridget = body;
-        debris._render = go.AddComponent<SpriteRenderer>();
-        debris._vectorList = new List<Vector2> { new Vector2(0.1f, 0) };
-        debris.SORTING_LAYER_FRONT = "Front";
-        debris.SORTING_LAYER_BACK = "Back";
-        return go;
-    }
-
     [Fact]
     public void DebrisBurstsDriftAndGoBackOnlyOutOfSight()
     {
         var scene = Play.Level();
-        scene._garbagePool = Play.Thing<PoolObject>("Garbage", 0, 0, p => { p.poolCount = 10; p.objectPrefab = Debris(); });
-        Play.Thing<GarbageManager>("Debris", 3, 3, m => { m.radius = 2; m.MinCount = 3; m.MaxCount = 4; });
-        Game.Frame(2);
+        var pool = scene._garbagePool;
+        Random.InitState(3);
+        int size = Random.Range(1, 10);
+        Random.InitState(3);
+        Play.Thing<GarbageManager>("Debris", 3, 3, m => { m.radius = 2; m.MinCount = 1; m.MaxCount = 10; m.timeToRepeat = 2; });
+        Game.Frame();
         var items = Object.FindObjectsOfType<GarbageController>();
-        Assert.NotEmpty(items);
+        Assert.Equal(size, items.Length);
         foreach (var item in items)
         {
             Assert.True((item.transform.position - new Vector3(3, 3, 0)).magnitude <= 2.01f);
+            Assert.Same(pool.transform, item.transform.parent);
             Assert.InRange(item.transform.localScale.x, 0.3f, 1.8f);
             Assert.Contains(item._render.sortingLayerName, new[] { "Front", "Back" });
-            Assert.InRange(item._ridget.velocity.x, 0.2f, 0.3f);
+            Assert.InRange(item._ridget.velocity.magnitude, 0.2f, 0.34f);
         }
-        Game.Frame(160);
+        Game.Frame(80);
+        Assert.Equal(size, Object.FindObjectsOfType<GarbageController>().Length);
+        Game.Frame(30);
+        Assert.True(Object.FindObjectsOfType<GarbageController>().Length > size);
+        Game.Frame(60);
         Assert.All(items, i => Assert.True(i.gameObject.activeSelf));
         Play.Player.transform.position = new Vector3(60, 0, 0);
-        Game.Frame(110);
+        Game.Frame(90);
+        Assert.All(items, i => Assert.Contains(i.gameObject, pool.objectList));
         Assert.All(items, i => Assert.False(i.gameObject.activeSelf));
-        Assert.True(scene._garbagePool.objectList.Count >= items.Length);
 
         Play.Player.transform.position = Vector3.zero;
         Play.Solid("Wind", 3, 3, 6, 6, "Helicopter", trigger: true);
         Game.Frame(2);
-        Assert.All(Object.FindObjectsOfType<GarbageController>(), i => Assert.True(i._ridget.velocity.x >= 1));
+        Assert.All(Object.FindObjectsOfType<GarbageController>(), i => Assert.True(i._ridget.velocity.magnitude >= 1));
     }
 
     [Fact]
@@ -444,17 +437,21 @@ public class WorldTests
         log = Logged(() => Game.Frame());
         Assert.Same(machine._pikUpGarbageState, machine._cleaningState.currentState);
         Assert.Contains("SeekToPikUpGarbage", log);
+        Assert.DoesNotContain("SeekToPikUpGarbage", Logged(() => Game.Frame(2)));
     }
 
     [Fact]
     public void TheLandingStatePlaysAStep()
     {
         Play.Level();
-        var player = Play.Player;
-        player._animator.Play("LANDING", 0);
-        ScriptableObject.CreateInstance<StateControl>().OnStateEnter(player._animator, player._animator.GetCurrentAnimatorStateInfo(0), 0);
-        Assert.Equal(Scenes.Clip("step_1"), player._charSound.CharacterSource.clip);
-        Assert.True(player._charSound.CharacterSource.isPlaying);
+        var source = Play.Player._charSound.CharacterSource;
+        Host.Press(KeyCode.Space);
+        Game.Frame(30);
+        Host.Release(KeyCode.Space);
+        Assert.NotEqual(Scenes.Clip("step_1"), source.clip);
+        Game.Frame(40);
+        Assert.Equal(Scenes.Clip("step_1"), source.clip);
+        Assert.True(Play.Player._animator.GetCurrentAnimatorStateInfo(0).IsName("LANDING"));
     }
 
     [Fact]

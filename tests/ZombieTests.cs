@@ -3,6 +3,7 @@ using BTAI;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
+using Random = UnityEngine.Random;
 
 public class ZombieTests
 {
@@ -174,22 +175,26 @@ public class ZombieTests
         Assert.False(zombie._movementSettings.IsCrawling);
     }
 
-    [Fact]
-    public void ARockNearMakesItStopAndThrow()
+    /// <summary>A zombie stopped at a rock on its right, with the player in sight on its left.</summary>
+    static (ZombieController, GameObject) AtARock()
     {
         Play.Level();
         var zombie = Play.Zombie(3);
-        var rock = Scenes.Make("Rock", null, 5, 0.5f, "Rock");
-        rock.AddComponent<BoxCollider2D>().isTrigger = true;
-        var body = rock.AddComponent<Rigidbody2D>();
-        body.gravityScale = 0;
-        Game.Frame(3);
-        Assert.True(zombie.rock_is_near);
-        Assert.True(zombie._animator.GetBool("THROW"));
+        var rock = Play.Solid("Rock", 5, 0.5f, tag: "Rock", trigger: true);
+        Game.Frame(2);
+        return (zombie, rock);
+    }
+
+    [Fact]
+    public void ARockNearMakesItStopAndThrow()
+    {
+        var (zombie, rock) = AtARock();
         Assert.Equal(Vector2.zero, zombie._rigid.velocity);
-        zombie.Throw();
-        Assert.True(body.velocity.x < 0);
-        Assert.False(zombie.canThrow);
+        Assert.False(rock.activeSelf);
+        Assert.Contains(Object.FindObjectsOfType<Transform>(), t => t.name == "FirePileParts(Clone)" && t.position == new Vector3(5, 0.5f, 0));
+        Game.Frame(30);
+        Assert.True(zombie._rigid.velocity.x < 0);
+        Assert.False(zombie.rock_is_near);
     }
 
     [Fact]
@@ -208,15 +213,19 @@ public class ZombieTests
     [Fact]
     public void InItsHitStateTheTreeWaitsThenStartsAfresh()
     {
-        Play.Level();
-        var zombie = Play.Zombie(-6);
-        Game.Frame(2);
-        zombie._animator.Play("HIT", 4);
-        Game.Frame(20);
-        float x = zombie.transform.position.x;
-        zombie._animator.Play("NONE", 4);
-        Game.Frame(2);
-        Assert.True(zombie.transform.position.x > x);
+        var (zombie, _) = AtARock();
+        // The rock branch holds the zombie for half a second from its stop at the most.
+        float rockWaitEnds = Time.time + 0.5f;
+        zombie.TakeDamage(40, Vector2.right, zombie.transform.position);
+        Game.Frame();
+        Assert.True(zombie._animator.GetCurrentAnimatorStateInfo(4).IsName("HIT"));
+        Game.Frame(10);
+        Assert.Equal(Vector2.zero, zombie._rigid.velocity);
+        while (zombie._animator.GetCurrentAnimatorStateInfo(4).IsName("HIT")) Game.Frame();
+        Game.Frame();
+        // The tree is back at its start before the rock branch's wait is over.
+        Assert.True(Time.time < rockWaitEnds);
+        Assert.True(zombie._rigid.velocity.x < 0);
         Assert.Empty(Host.Errors);
     }
 
@@ -270,31 +279,22 @@ public class ZombieTests
     public void DeadBehaviourStopsTheBodyAndThenItsCollider()
     {
         Play.Level();
-        var zombie = Play.Zombie(20);
-        zombie._rigid.velocity = Vector2.right;
-        var dead = ScriptableObject.CreateInstance<DeadBehaviour>();
-        dead.OnStateEnter(zombie._animator, zombie._animator.GetCurrentAnimatorStateInfo(0), 0);
+        var zombie = Play.Zombie(6);
+        Game.Frame(2);
+        zombie.TakeDamage(150, Vector2.left, zombie.transform.position);
+        Game.Frame();
         Assert.Equal(Vector2.zero, zombie._rigid.velocity);
         Assert.True(zombie._collider.enabled);
-        dead.OnStateExit(zombie._animator, zombie._animator.GetCurrentAnimatorStateInfo(0), 0);
+        Game.Frame((int)(Scenes.DeathClip / Time.fixedStep) + 1);
         Assert.False(zombie._collider.enabled);
+        Assert.True(zombie.gameObject.activeSelf);
     }
-
-    static MyEnemyController Shooter(float x) => Play.Thing<MyEnemyController>("Shooter", x, 0, e =>
-    {
-        e.gameObject.AddComponent<Rigidbody2D>();
-        e.gameObject.AddComponent<BoxCollider2D>();
-        e.health = 100;
-        e.attack_layer_index = 1;
-        e.gameObject.AddComponent<PatrollerBT>();
-        Scenes.Make("Model", e.transform).AddComponent<Animator>();
-    });
 
     [Fact]
     public void TheShooterEnemyIsSwitchedOnNearTheLivingPlayer()
     {
         Play.Level();
-        var enemy = Shooter(5);
+        var enemy = Scenes.Shooter(5);
         var distance = Scenes.Make("Distance").AddComponent<ObjectDistanceController>();
         distance.distance = 10;
         distance._enemies = new System.Collections.Generic.List<MyEnemyController>();
@@ -319,17 +319,69 @@ public class ZombieTests
     public void TheShooterEnemyIsHitAndKilled()
     {
         Play.Level();
-        var enemy = Shooter(5);
+        var enemy = Scenes.Shooter(4);
         Game.Frame();
         enemy.gameObject.SetActive(true);
         Game.Frame(2);
         enemy.TakeDamage(40, Vector2.right, Vector2.zero);
         Assert.True(enemy._animator.GetBool("HIT"));
         Assert.Equal(0, enemy._movementSettings.deadType);
-        enemy._movementSettings.facingRight = true;
-        enemy.TakeDamage(80, Vector2.right, Vector2.zero);
-        Assert.Equal(2, enemy._movementSettings.deadType);
-        Assert.True(enemy.IsDead());
+        // A seed on which the player's one-in-two roll to comment on a kill comes up.
+        Random.InitState(1);
+        Game.Touch("Attack", true);
+        Game.Frame(60);
+        Assert.True(enemy.dead);
+        Assert.Equal(1, enemy._movementSettings.deadType);
+        Assert.False(enemy._collider.enabled);
+        Assert.Equal(RigidbodyType2D.Kinematic, enemy._rigid.bodyType);
+        Assert.Equal(0, enemy._animator.GetLayerWeight(enemy.attack_layer_index));
+        Assert.Contains(Object.FindObjectsOfType<CommentController>(), c => c.commentText.text == "One less");
+        int health = enemy.Health;
+        Game.Frame(60);
+        enemy.TakeDamage(40, Vector2.right, Vector2.zero);
+        Assert.Equal(health, enemy.Health);
+        Assert.Single(Host.Sounds, Scenes.Clip("enemyDeath"));
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
+    public void TheShooterPatrolsThenFacesThePlayerFiresAndReloads()
+    {
+        Play.Level();
+        var enemy = Scenes.Shooter(12);
+        Play.Solid("PatrolLeft", 9, 1, 0.2f, 2, "PatrolPoint", trigger: true);
+        Play.Solid("PatrolRight", 15, 1, 0.2f, 2, "PatrolPoint", trigger: true);
+        var distance = Scenes.Make("Distance").AddComponent<ObjectDistanceController>();
+        distance.distance = 20;
+        distance._enemies = new System.Collections.Generic.List<MyEnemyController> { enemy };
+        float min = 12, max = 12;
+        int turns = 0;
+        for (int i = 0; i < 500 || (i < 700 && enemy._movementSettings.facingRight); i++)
+        {
+            bool facing = enemy._movementSettings.facingRight;
+            Game.Frame();
+            min = Mathf.Min(min, enemy.transform.position.x);
+            max = Mathf.Max(max, enemy.transform.position.x);
+            if (facing != enemy._movementSettings.facingRight) turns++;
+        }
+        Assert.InRange(min, 9, 9.7f);
+        Assert.InRange(max, 14.3f, 15);
+        Assert.True(turns >= 3);
+        Assert.Equal(-1, enemy.transform.localScale.x);
+        Assert.Equal(3, enemy._weapon.bulletsInCartridge);
+
+        Play.Player.transform.position = enemy.transform.position + new Vector3(4, 0, 0);
+        Game.Frame(2);
+        Assert.Equal(0, enemy._rigid.velocity.x);
+        Assert.True(enemy._movementSettings.facingRight);
+        Assert.Equal(2, enemy._weapon.bulletsInCartridge);
+        Game.Frame(55);
+        Assert.Equal(0, enemy._weapon.bulletsInCartridge);
+        Assert.True(enemy._weapon.isReloading);
+        Assert.Equal(0, enemy._animator.GetLayerWeight(enemy.attack_layer_index));
+        Game.Frame(50);
+        Assert.False(enemy._weapon.isReloading);
+        Assert.Equal(2, enemy._weapon.bulletsInCartridge);
         Assert.Empty(Host.Errors);
     }
 
