@@ -45,17 +45,17 @@ public static class Game
                 {
                     WeaponHandler handler = shooter._animator.GetComponent<WeaponHandler>();
                     handler.Attack();
-                    bool player = shooter is MyPlayerController;
-                    if (player) handler.DoFlame();
-                    _next[shooter] = Time.time + (player ? FireRate[MyPlayerController.weaponType] : ShooterFireRate);
+                    bool isPlayer = shooter is MyPlayerController;
+                    if (isPlayer) handler.DoFlame();
+                    _next[shooter] = Time.time + (isPlayer ? FireRate[MyPlayerController.weaponType] : ShooterFireRate);
                 }
             }
-            MyPlayerController landing = Object.FindObjectOfType<MyPlayerController>();
-            if (landing != null)
+            MyPlayerController player = Object.FindObjectOfType<MyPlayerController>();
+            if (player != null)
             {
                 // The game moves the player to its in-air layer while falling and back on landing.
-                bool inAir = landing.gameObject.layer == landing.PlayerInAir;
-                if (_playerInAir && !inAir) Enter(Scenes.Landing, landing._animator, "LANDING");
+                bool inAir = player.gameObject.layer == player.PlayerInAir;
+                if (_playerInAir && !inAir) Enter(Scenes.Landing, player._animator, "LANDING");
                 _playerInAir = inAir;
             }
             foreach (ZombieController zombie in Object.FindObjectsOfType<ZombieController>())
