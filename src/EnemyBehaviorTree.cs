@@ -27,7 +27,7 @@ public class EnemyBehaviorTree : MonoBehaviour
         deathState.Init();
         level_1_nodes.Add(deathState);
 
-        fff = new test();
+        fff = ScriptableObject.CreateInstance<test>();
     }
 
     // Update is called once per frame

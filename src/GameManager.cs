@@ -128,8 +128,8 @@ public class GameManager : MonoBehaviour {
         // Records the finished level before the index advances, so "level"+N marks the level just
         // completed.
         SaveLoad.SaveLevel();
-        // max_level grows on every call; Save only stores it when it beats the saved value.
-        max_level++;
+        // Unlocks the level after the finished one, keeping a higher level already reached.
+        max_level = Mathf.Max(max_level, level + 1);
         level++;
         SaveLoad.Save();
         SceneManager.LoadScene("mission");

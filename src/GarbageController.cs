@@ -50,8 +50,10 @@ public class GarbageController : MonoBehaviour
         if (!_render.isVisible)
         {
             SceneController.Instance._garbagePool.TakeBack(this.gameObject);
-            // Reset here so a reused object starts drifting again after OnEnable.
+            // Reset here so a reused object starts drifting again after OnEnable, which also starts
+            // its one ChangeVector chain again; the pending call of this use is cancelled.
             metHelicopter = false;
+            CancelInvoke();
             this.gameObject.SetActive(false);
         }
         else

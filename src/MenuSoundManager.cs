@@ -8,9 +8,8 @@ public class MenuSoundManager : MonoBehaviour
     private static MenuSoundManager instance = null;
     public static MenuSoundManager Instance
     {
-        // With no instance this constructs a MonoBehaviour with new, which Unity does not attach
-        // to any GameObject.
-        get { return instance == null ? new MenuSoundManager() : instance; }
+        // Before its Awake has run, the scene's own manager is found and kept.
+        get { return instance == null ? instance = FindObjectOfType<MenuSoundManager>() : instance; }
     }
 
     public AudioSource efxSource;

@@ -62,9 +62,9 @@ public class PoolObject : MonoBehaviour {
 
     public GameObject getPoolItem(Vector2 localScale)
     {
-        // Unlike the parameterless overload, this does not grow the pool. Stack.Pop throws on an
-        // empty stack instead of returning null.
-        GameObject _obj = objectList.Pop();
+        // Unlike the parameterless overload, this does not grow the pool: an empty pool returns
+        // null.
+        GameObject _obj = objectList.Count > 0 ? objectList.Pop() : null;
         if(_obj!=null)
         {
             _obj.transform.localScale = localScale;
@@ -76,7 +76,8 @@ public class PoolObject : MonoBehaviour {
 
     public GameObject getPoolItem(Transform _parent)
     {
-        GameObject _obj = objectList.Pop();
+        // An empty pool returns null, as the overload above does.
+        GameObject _obj = objectList.Count > 0 ? objectList.Pop() : null;
         
         
         if(_obj!=null)

@@ -41,13 +41,16 @@ public class ScreenEffect : MonoBehaviour
 
     IEnumerator DoLaneEffect()
     {
-        // One lane spawns immediately, then one each delay.
-        getLane().transform.position = spawnPos.transform.position;
+        // One lane spawns immediately, then one each delay; a tick with every lane active spawns
+        // none.
+        GameObject lane = getLane();
+        if (lane != null) lane.transform.position = spawnPos.transform.position;
         while (true)
         {
 
             yield return new WaitForSeconds(delay);
-            getLane().transform.position = spawnPos.transform.position;
+            lane = getLane();
+            if (lane != null) lane.transform.position = spawnPos.transform.position;
         }
     }
 }

@@ -20,7 +20,8 @@ public class SoundManager : MonoBehaviour {
         {
             if (instance == null)
             {
-                return new SoundManager();
+                // Before its Awake has run, the scene's own manager is found and kept.
+                instance = FindObjectOfType<SoundManager>();
             }
             return instance;
         }

@@ -148,7 +148,7 @@ public class projectileController : MonoBehaviour
 
     public void HitEffect(Entity.EntityType entityType)
     {
-        GameObject effect = null;
+        GameObject effect = SceneController.Instance._explodePool2.getPoolItem();
 
         effect.transform.position = transform.position;
         if (velocity.x < 0)

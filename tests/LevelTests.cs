@@ -240,6 +240,11 @@ public class LevelTests
         Assert.False(AudioListener.pause);
         Game.Frame();
         Assert.Equal("mission", Play.Scene);
+
+        // Finishing an earlier level again keeps max_level.
+        gm.level = 0;
+        gm.LoadingNextLevel();
+        Assert.Equal((1, 2), (gm.level, gm.max_level));
     }
 
     [Fact]

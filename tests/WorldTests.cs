@@ -271,7 +271,7 @@ public class WorldTests
         Random.InitState(3);
         int size = Random.Range(1, 10);
         Random.InitState(3);
-        Play.Thing<GarbageManager>("Debris", 3, 3, m => { m.radius = 2; m.MinCount = 1; m.MaxCount = 10; m.timeToRepeat = 2; });
+        var manager = Play.Thing<GarbageManager>("Debris", 3, 3, m => { m.radius = 2; m.MinCount = 1; m.MaxCount = 10; m.timeToRepeat = 2; });
         Game.Frame();
         var items = Object.FindObjectsOfType<GarbageController>();
         Assert.Equal(size, items.Length);
@@ -295,9 +295,19 @@ public class WorldTests
         Assert.All(items, i => Assert.False(i.gameObject.activeSelf));
 
         Play.Player.transform.position = Vector3.zero;
-        Play.Solid("Wind", 3, 3, 6, 6, "Helicopter", trigger: true);
+        var wind = Play.Solid("Wind", 3, 3, 6, 6, "Helicopter", trigger: true);
         Game.Frame(2);
         Assert.All(Object.FindObjectsOfType<GarbageController>(), i => Assert.True(i._ridget.velocity.magnitude >= 1));
+
+        // Debris back in the pool no longer changes its direction.
+        Object.Destroy(manager.gameObject);
+        Object.Destroy(wind);
+        Play.Player.transform.position = new Vector3(60, 0, 0);
+        Game.Frame(250);
+        var pooled = pool.objectList.Select(i => i.GetComponent<GarbageController>()._ridget).ToList();
+        var velocities = pooled.Select(b => b.velocity).ToList();
+        Game.Frame(150);
+        Assert.Equal(velocities, pooled.Select(b => b.velocity));
     }
 
     [Fact]
@@ -316,6 +326,16 @@ public class WorldTests
         Assert.True(lanes[0].transform.position.y < 4.1f);
         Game.Frame(15);
         Assert.False(lanes[0].activeSelf);
+
+        // A tick with every lane active spawns none, and later ticks go on.
+        var lane = Play.Thing<ScreenLane>("Lane", 0, 0, l => { l.delay = 0.7f; }).gameObject;
+        lane.SetActive(false);
+        Play.Thing<ScreenEffect>("Lanes", 0, 0, e => { e.lanetList = new List<GameObject> { lane }; e.delay = 0.5f; e.spawnPos = spawn.transform; });
+        Game.Frame(40);
+        Assert.False(lane.activeSelf);
+        Game.Frame(15);
+        Assert.True(lane.activeSelf);
+        Assert.Empty(Host.Errors);
     }
 
     [Fact]
