@@ -50,9 +50,9 @@ public class GarbageController : MonoBehaviour
         if (!_render.isVisible)
         {
             SceneController.Instance._garbagePool.TakeBack(this.gameObject);
-            // Reset here so a reused object starts drifting again after OnEnable, which also starts
-            // its one ChangeVector chain again; the pending call of this use is cancelled.
+            // Reset here so a reused object starts drifting again after OnEnable.
             metHelicopter = false;
+            // The pending ChangeVector is dropped, since OnEnable starts a new chain.
             CancelInvoke();
             this.gameObject.SetActive(false);
         }
