@@ -106,7 +106,7 @@ public class EnemySpawnController : MonoBehaviour
         float xPosLeftRight;
         if (Random.Range(0, 2) == 1)
         {
-            xPosLeftRight = Random.Range(-4, -1); ;
+            xPosLeftRight = Random.Range(-4, -1);
         }
         else
         {

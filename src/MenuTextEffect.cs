@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.UI;
 
 /// <summary>
 /// Blinks a text between two messages, each shown for delay seconds.

@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class MyCharacterController : Entity
 {
-    public int attack_layer_index = new int();
+    public int attack_layer_index;
     protected bool isFiring = false;
     public enum CharacterStates {
         IDLE, RUN, ATTACK, HIT, JUMP, DEAD, FALLING, LANDING, PATROL
@@ -31,7 +31,7 @@ public class MyCharacterController : Entity
         public Vector2 colliderOffsetStandUp;
         public Vector2 colliderSizeCrawl;
         public Vector2 colliderOffsetCrawl;
-        public int deadType = new int();
+        public int deadType;
     }
     [SerializeField] 
     public AnimationSettings _animationSettings = new AnimationSettings();
@@ -55,8 +55,8 @@ public class MyCharacterController : Entity
         public int attackSpeed = Animator.StringToHash("attackSpeed");
         public int attackRunSpeed = Animator.StringToHash("attackRunSpeed");
         public int climbId = Animator.StringToHash("CLIMB");
-        public float _attackSpeed = new float();
-        public float _attackRunSpeed = new float();
+        public float _attackSpeed;
+        public float _attackRunSpeed;
     }
 
     public virtual void InitComponents()

@@ -183,7 +183,7 @@ public class MyPlayerController : MyCharacterController
     public override void Attack()
     {
         Quaternion rotation = _movementSettings.facingRight ? Quaternion.Euler(0, 0, 0) : Quaternion.Euler(0, 0, -180);
-        projectileController _projectile = SceneController.Instance.playerBulletPool.getPlayerBullet().GetComponent<projectileController>(); ;
+        projectileController _projectile = SceneController.Instance.playerBulletPool.getPlayerBullet().GetComponent<projectileController>();
         _projectile.transform.localRotation = rotation;
         _projectile.transform.position = _weapon.bulletSpawn.position;
         _projectile.velocity = _movementSettings.facingRight ? new Vector2(_weapon.speed, 0) : new Vector2(-_weapon.speed, 0);

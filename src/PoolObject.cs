@@ -83,7 +83,7 @@ public class PoolObject : MonoBehaviour {
         if(_obj!=null)
         {
             // The object is reparented away from the pool, but TakeBack does not set it back.
-            _obj.transform.transform.parent = _parent;
+            _obj.transform.parent = _parent;
             _obj.SetActive(true);
         }
 

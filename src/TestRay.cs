@@ -12,7 +12,7 @@ public class TestRay : MonoBehaviour
     {
         // The cast goes straight down from this object's pivot for distance units and only hits
         // colliders on _layer; a miss leaves hit.collider null.
-        RaycastHit2D hit = Physics2D.Raycast((Vector2)transform.position, Vector2.down,distance, _layer);
+        RaycastHit2D hit = Physics2D.Raycast(transform.position, Vector2.down,distance, _layer);
 
         if (hit.collider!=null && hit.collider.CompareTag("Background"))
         {
