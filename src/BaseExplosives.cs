@@ -40,10 +40,8 @@ public class BaseExplosives : Entity
 
     public virtual void HitEffect(Vector2 pos)
     {
-        GameObject go = null;
-
         // The effect is placed but not activated here.
-        go = SceneController.Instance._explodePool1.getPoolItem();
+        GameObject go = SceneController.Instance._explodePool1.getPoolItem();
         go.transform.position = pos;
 
 

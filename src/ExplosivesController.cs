@@ -72,9 +72,7 @@ public class ExplosivesController : BaseExplosives
 
     public void HitEffect(Vector2 velocity, Vector2 pos)
     {
-        GameObject go = null;
-
-        go = SceneController.Instance._explodePool2.getPoolItem();
+        GameObject go = SceneController.Instance._explodePool2.getPoolItem();
         // The effect's facing is mirrored by the sign of the hit velocity. It is never activated
         // here.
         go.transform.position = pos;

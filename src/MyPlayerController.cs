@@ -206,8 +206,7 @@ public class MyPlayerController : MyCharacterController
             _rigid.velocity = velocity;
             if (_rigid.velocity.y <= velocityYLimit)
             {
-                Vector2 _velocityY = new Vector2(_rigid.velocity.x, velocityYLimit);
-                _rigid.velocity = _velocityY;
+                _rigid.velocity = new Vector2(_rigid.velocity.x, velocityYLimit);
             }  
         }
     }
@@ -573,8 +572,7 @@ public class MyPlayerController : MyCharacterController
         if(!commentWasShown)
         {
             // Random.Range with ints excludes the upper bound, so this gives a 1-in-2 chance.
-            int x = Random.Range(0, 2);
-            if(x==0)
+            if(Random.Range(0, 2) == 0)
             {
                 Invoke("SetCommentWasShown", 2f);
                 commentWasShown = true;

@@ -198,8 +198,7 @@ public class SceneController : MonoBehaviour
     {
         // Adds all but 3 at once, then the last 3 one at a time, 0.01 s apart. For value 10, Score
         // jumps by 7, then ticks up 3 times.
-        int e = value - 3;
-        Score += e;
+        Score += value - 3;
         StartCoroutine("addScoreOneByOne",3);
     }
 

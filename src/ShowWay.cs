@@ -49,10 +49,8 @@ public class ShowWay : MonoBehaviour
     {
         GameObject bestTarget = null;
         float closestDistanceSqr = Mathf.Infinity;
-        Vector3 currentPosition = fromThis;
 
-        int e = enemies.Count;
-        for (int i = 0; i < e; i++)
+        for (int i = 0; i < enemies.Count; i++)
         {
             GameObject potentialTarget = enemies[i];
             // Inactive samples are never chosen, even if closer.
@@ -61,7 +59,7 @@ public class ShowWay : MonoBehaviour
                 continue;
             }
 
-            Vector3 directionToTarget = potentialTarget.transform.position - currentPosition;
+            Vector3 directionToTarget = potentialTarget.transform.position - fromThis;
             float dSqrToTarget = directionToTarget.sqrMagnitude;
             if (dSqrToTarget < closestDistanceSqr)
             {

@@ -180,8 +180,7 @@ public class ZombieController : BaseZombieController, ITrackBullet
             // booster.
             if (_movementSettings.IsCrawling)
             {
-                Vector2 _v = new Vector2(_movementSettings.speedX * _transform.localScale.x * _movementSettings.CrawlSpeedBooster, 0);
-                _rigid.velocity = _v;
+                _rigid.velocity = new Vector2(_movementSettings.speedX * _transform.localScale.x * _movementSettings.CrawlSpeedBooster, 0);
             }
 
             _timeToWait += Time.deltaTime;

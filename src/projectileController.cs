@@ -165,8 +165,7 @@ public class projectileController : MonoBehaviour
 
     public void PlayEffect(bool playSound)
     {
-        GameObject effect = null;
-        effect = SceneController.Instance._explodePool2.getPoolItem();
+        GameObject effect = SceneController.Instance._explodePool2.getPoolItem();
         effect.transform.position = transform.position;
 
         // Mirrors the effect to match the bullet's horizontal direction.
