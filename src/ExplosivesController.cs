@@ -21,16 +21,16 @@ public class ExplosivesController : BaseExplosives
 
 
 
-    public override void TakeDamage(int i, Vector2 vel, Vector2 pos)
+    public override void TakeDamage(int damage, Vector2 velocity, Vector2 pos)
     {
 
         // Health clamps at zero, so overkill damage still triggers exactly one explosion.
-        health = Mathf.Clamp(health - i, 0, health_init);
+        health = Mathf.Clamp(health - damage, 0, health_init);
         _anim.SetInteger(healthId, health);
         if (health > 0)
         {
             _anim.SetTrigger(hitId);
-            HitEffect(vel, pos);
+            HitEffect(velocity, pos);
         }
         else
         {

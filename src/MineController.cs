@@ -21,7 +21,7 @@ public class MineController : BaseExplosives {
         }
     }
 
-    public override void TakeDamage(int i,Vector2 vel,Vector2 pos)
+    public override void TakeDamage(int damage,Vector2 velocity,Vector2 pos)
     {
         if (worked == false)
         {

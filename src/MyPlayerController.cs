@@ -516,15 +516,15 @@ public class MyPlayerController : MyCharacterController
     }
     public bool IsGrounded()
     {
-        float leftBorder = _collider.bounds.min.y;
-        float leftBorder2 = _collider.bounds.min.x;
+        float bottomBorder = _collider.bounds.min.y;
+        float leftBorder = _collider.bounds.min.x;
         float rightBorder = _collider.bounds.max.x;
         float centerBorder = _collider.bounds.center.x;
         // Three short rays from the bottom corners and centre of the collider. Any one hitting
         // groundLayer within distToGround counts as grounded, so ledge edges still register.
-        if (Physics2D.Raycast(new Vector2(centerBorder, leftBorder), -_transform.up, distToGround, groundLayer)||
-            Physics2D.Raycast(new Vector2(leftBorder2, leftBorder), -_transform.up, distToGround, groundLayer) ||
-            Physics2D.Raycast(new Vector2(rightBorder, leftBorder), -_transform.up, distToGround, groundLayer))
+        if (Physics2D.Raycast(new Vector2(centerBorder, bottomBorder), -_transform.up, distToGround, groundLayer)||
+            Physics2D.Raycast(new Vector2(leftBorder, bottomBorder), -_transform.up, distToGround, groundLayer) ||
+            Physics2D.Raycast(new Vector2(rightBorder, bottomBorder), -_transform.up, distToGround, groundLayer))
         {
             return true;
         }

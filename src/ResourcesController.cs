@@ -139,15 +139,15 @@ public class ResourcesController : MonoBehaviour {
 
     public string GetEnemyComment()
     {
-        bool speakYean = false;
+        bool speak = false;
         // A random entry of commentPossibility decides whether to speak: a nonzero entry means
         // yes. Example: {0,0,1} speaks one time in three.
-        if(commentPossibility[(UnityEngine.Random.Range(0, commentPossibility.Count))] != 0)
+        if(commentPossibility[UnityEngine.Random.Range(0, commentPossibility.Count)] != 0)
         {
-            speakYean = true;
+            speak = true;
         }
         // An empty string means stay silent.
-        return (speakYean == true) ? enemyComments[UnityEngine.Random.Range(0, enemyComments.Count)] : string.Empty;
+        return (speak == true) ? enemyComments[UnityEngine.Random.Range(0, enemyComments.Count)] : string.Empty;
     }
 
     public string GetPlayerComment()

@@ -29,15 +29,15 @@ public class ShowWay : MonoBehaviour
             return;
         }
 
-        GameObject target = GetClosestEnemy(_items, PlayerPosition.position);
+        GameObject target = GetClosestItem(_items, PlayerPosition.position);
         // With no active sample, the arrow keeps its last rotation.
         if (target == null)
         {
             return;
         }
 
-        Vector3 targetDirection = target.transform.position;
-        Vector3 direction = Camera.main.ScreenToWorldPoint(image.position) - targetDirection;
+        Vector3 targetPosition = target.transform.position;
+        Vector3 direction = Camera.main.ScreenToWorldPoint(image.position) - targetPosition;
         float angle = Mathf.Atan2(direction.y, direction.x) * Mathf.Rad2Deg;
         // Slerp turns the arrow gradually, by speed times frame time each frame, instead of
         // snapping.
@@ -45,14 +45,14 @@ public class ShowWay : MonoBehaviour
             Time.deltaTime * speed);
     }
 
-    GameObject GetClosestEnemy(List<GameObject> enemies, Vector3 fromThis)
+    GameObject GetClosestItem(List<GameObject> items, Vector3 fromThis)
     {
         GameObject bestTarget = null;
         float closestDistanceSqr = Mathf.Infinity;
 
-        for (int i = 0; i < enemies.Count; i++)
+        for (int i = 0; i < items.Count; i++)
         {
-            GameObject potentialTarget = enemies[i];
+            GameObject potentialTarget = items[i];
             // Inactive samples are never chosen, even if closer.
             if (!potentialTarget.activeInHierarchy)
             {

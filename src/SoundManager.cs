@@ -86,9 +86,9 @@ public class SoundManager : MonoBehaviour {
     {
         if (PlayerPrefs.HasKey("MusicOn"))
         {
-            int owMusicON = PlayerPrefs.GetInt("MusicOn");
+            int savedMusicOn = PlayerPrefs.GetInt("MusicOn");
 
-            if(owMusicON == 1)
+            if(savedMusicOn == 1)
             {
                 MusicOn = true;
             }

@@ -206,11 +206,11 @@ public class WeaponSystem : MonoBehaviour
     {
         _UnblockedPlayerTypes.Clear();
 
-        Mission _missin = SceneController.Instance._missionManager.curruntMission;
+        Mission _mission = SceneController.Instance._missionManager.curruntMission;
 
 
         _UnblockedPlayerTypes.Add(SceneController.Instance._playerController._changePlayer._PistolType);
-        ammoPistolInBuffel= _missin.InitPistolBulletInBuffel;
+        ammoPistolInBuffel= _mission.InitPistolBulletInBuffel;
         SceneController.Instance._playerController._weapon.
           bulletsInBuffel = ammoPistolInBuffel;
         SceneController.Instance._playerController._weapon.
@@ -219,14 +219,14 @@ public class WeaponSystem : MonoBehaviour
             maxBulletsInBuffel = SceneController.Instance._playerController._changePlayer._PistolType.maxBulletsInBuffel;
 
 
-        if (_missin.rifleAmmoCount>0)
+        if (_mission.rifleAmmoCount>0)
         {
-            ammoRifleInBuffel = _missin.InitRifleBulletInBuffel;
+            ammoRifleInBuffel = _mission.InitRifleBulletInBuffel;
             _UnblockedPlayerTypes.Add(SceneController.Instance._playerController._changePlayer._RifleType);
         }
-        if( _missin.shootgunAmmoCount>0)
+        if( _mission.shootgunAmmoCount>0)
         {
-            ammoShootgunInBuffel = _missin.InitShootgunBulletInBuffel;
+            ammoShootgunInBuffel = _mission.InitShootgunBulletInBuffel;
             _UnblockedPlayerTypes.Add(SceneController.Instance._playerController._changePlayer._ShootgunType);
         }
 

@@ -12,10 +12,10 @@ public class abletothrow : MonoBehaviour
         go.transform.position = transform.position;
         go.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
 
-        Vector2 newpos = (PlayerPosition.position - transform.position).normalized;
+        Vector2 direction = (PlayerPosition.position - transform.position).normalized;
 
         go.GetComponent<Rigidbody2D>().gravityScale = 1;
         // The impulse direction is normalized, so speed alone sets launch strength.
-        go.GetComponent<Rigidbody2D>().AddForce(newpos * speed, ForceMode2D.Impulse); 
+        go.GetComponent<Rigidbody2D>().AddForce(direction * speed, ForceMode2D.Impulse); 
     }
 }
