@@ -94,9 +94,9 @@ public class WorldTests
     {
         var scene = Play.Level();
         var granade = Granade();
-        Assert.Equal(16, granade.gameObject.layer);
+        Assert.Equal(granade.LayerDeactive, granade.gameObject.layer);
         Game.Frame(30);
-        Assert.Equal(15, granade.gameObject.layer);
+        Assert.Equal(granade.LayerActive, granade.gameObject.layer);
         granade.TakeDamage(1, Vector2.right, Vector2.zero);
         Assert.False(granade.gameObject.activeSelf);
         Assert.Equal(1, Handed(scene._explodePool1));
