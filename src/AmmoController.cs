@@ -46,7 +46,7 @@ public class AmmoController : MonoBehaviour
             SoundManager.Instance.PlayOneShot(ResourcesController._Instance.plane);
             canSpawnHealth = false;
 
-           GameObject balloon = SpawnLoot(CollectibleController.CollectibleType.heath, _player.transform.position + spawnOffset);
+           SpawnLoot(CollectibleController.CollectibleType.heath, _player.transform.position + spawnOffset);
 
 
         }

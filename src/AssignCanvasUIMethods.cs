@@ -34,7 +34,6 @@ public class AssignCanvasUIMethods : MonoBehaviour
     {
 
         MyPlayerUIController _playerUIController = FindObjectOfType<MyPlayerUIController>();
-        MyPlayerController _player = FindObjectOfType<MyPlayerController>();
 
         //forward button
         EventTrigger.Entry entry = new EventTrigger.Entry();

@@ -68,7 +68,6 @@ public class EnemySpawnController : MonoBehaviour
                 {
                     ZombieController zombie = item.GetComponent<ZombieController>();
                     MoveOnTheWalls move = zombie._walls;
-                    Patrol patrol = zombie._patroll;
 
                     zombie.transform.position = ChooseSpawnPosition();
                     switch (spawnPoseType)
